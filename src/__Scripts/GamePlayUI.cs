@@ -60,7 +60,7 @@ public class GamePlayUI : MonoBehaviour {
 
 	public void ClickControl(int control)
 	{
-		playerrotate.controlMode = control;
+		PlayerPrefs.SetInt("ControlMode", control);
 		
 		if (control == 0)
 		{
@@ -193,7 +193,7 @@ public class GamePlayUI : MonoBehaviour {
 				
 				if(result == ShowResult.Finished)
 				{
-					player.GetComponent<weaponselector>().grenade += 5;
+					player.GetComponent<WeaponsControl>().grenade += 5;
 					gameStatus = GameStatus.Playing;
 					ActiveCurrentPanel ();
 				}
@@ -273,7 +273,7 @@ public class GamePlayUI : MonoBehaviour {
 	
 	public void WeaponSwitch()
 	{
-		if (player.gameObject.GetComponent<weaponselector>().canswitch)
+		if (player.gameObject.GetComponent<WeaponsControl>().canswitch)
 		{
 			gameStatus = GameStatus.Weapons;
 			ActiveCurrentPanel();

@@ -42,21 +42,21 @@ public class LevelCreator : MonoBehaviour
                 {
                     GameObject Zombie = Instantiate(zombies[UnityEngine.Random.Range(0, zombies.Length)], new Vector3(spawnPositions[0].position.x + Random.Range(-0.5f, 0.5f), spawnPositions[0].position.y, spawnPositions[0].position.z + Random.Range(-7f,7f)), Quaternion.Euler(0, 0, 0)) as GameObject;
                     Zombie.GetComponent<ZombieControl>().player = player;
-                    Zombie.GetComponent<ZombieControl>().pscript = player.GetComponent<playercontroller>();
+                    Zombie.GetComponent<ZombieControl>().pscript = player.GetComponent<PlayerControl>();
                     Zombie.transform.parent = this.transform;
                 }
                 else if (point == 1)
                 {
                     GameObject Zombie = Instantiate(zombies[UnityEngine.Random.Range(0, zombies.Length)], new Vector3(spawnPositions[1].position.x + Random.Range(-0.5f, 0.5f), spawnPositions[1].position.y, spawnPositions[1].position.z + Random.Range(-7f, 7f)), Quaternion.Euler(0, 0, 0)) as GameObject;
                     Zombie.GetComponent<ZombieControl>().player = player;
-                    Zombie.GetComponent<ZombieControl>().pscript = player.GetComponent<playercontroller>();
+                    Zombie.GetComponent<ZombieControl>().pscript = player.GetComponent<PlayerControl>();
                     Zombie.transform.parent = this.transform;
                 }
                 else
                 {
                     GameObject Zombie = Instantiate(zombies[UnityEngine.Random.Range(0, zombies.Length)], new Vector3(spawnPositions[2].position.x + Random.Range(-7f, 7f), spawnPositions[2].position.y, spawnPositions[2].position.z + Random.Range(-0.5f, 0.5f)), Quaternion.Euler(0, 0, 0)) as GameObject;
                     Zombie.GetComponent<ZombieControl>().player = player;
-                    Zombie.GetComponent<ZombieControl>().pscript = player.GetComponent<playercontroller>();
+                    Zombie.GetComponent<ZombieControl>().pscript = player.GetComponent<PlayerControl>();
                     Zombie.transform.parent = this.transform;
                 }
                 break;
@@ -65,7 +65,7 @@ public class LevelCreator : MonoBehaviour
                 int n = Random.Range(3, 6);
                 GameObject spawnPosition = Instantiate(zombies[UnityEngine.Random.Range(0, zombies.Length)], new Vector3(spawnPositions[n].position.x + Random.Range(-3f, 3f), spawnPositions[n].position.y, spawnPositions[n].position.z + Random.Range(-3f, 3f)), Quaternion.Euler(0, 0, 0)) as GameObject;
                 spawnPosition.GetComponent<ZombieControl>().player = player;
-                spawnPosition.GetComponent<ZombieControl>().pscript = player.GetComponent<playercontroller>();
+                spawnPosition.GetComponent<ZombieControl>().pscript = player.GetComponent<PlayerControl>();
                 spawnPosition.transform.parent = this.transform;
                 break;
 
@@ -73,7 +73,7 @@ public class LevelCreator : MonoBehaviour
                 int xx = Random.Range(6, 9);
                 GameObject Zombie2 = Instantiate(zombies[UnityEngine.Random.Range(0, zombies.Length)], new Vector3(spawnPositions[xx].position.x + Random.Range(-3f, 3f), spawnPositions[xx].position.y, spawnPositions[xx].position.z + Random.Range(-3f, 3f)), Quaternion.Euler(0, 0, 0)) as GameObject;
                 Zombie2.GetComponent<ZombieControl>().player = player;
-                Zombie2.GetComponent<ZombieControl>().pscript = player.GetComponent<playercontroller>();
+                Zombie2.GetComponent<ZombieControl>().pscript = player.GetComponent<PlayerControl>();
                 Zombie2.transform.parent = this.transform;
                 break;
 
@@ -81,7 +81,7 @@ public class LevelCreator : MonoBehaviour
                 int z = Random.Range(9, 12);
                 GameObject Zombie3 = Instantiate(zombies[UnityEngine.Random.Range(0, zombies.Length)], new Vector3(spawnPositions[z].position.x + Random.Range(-3f, 3f), spawnPositions[z].position.y, spawnPositions[z].position.z + Random.Range(-3f, 3f)), Quaternion.Euler(0, 0, 0)) as GameObject;
                 Zombie3.GetComponent<ZombieControl>().player = player;
-                Zombie3.GetComponent<ZombieControl>().pscript = player.GetComponent<playercontroller>();
+                Zombie3.GetComponent<ZombieControl>().pscript = player.GetComponent<PlayerControl>();
                 Zombie3.transform.parent = this.transform;
                 break;
         }
@@ -210,7 +210,7 @@ public class LevelCreator : MonoBehaviour
             waveText.text = "Wave " + waveLevel.ToString();
             waveText.gameObject.GetComponent<Animator>().SetTrigger("startwave");
             SpawnZombie(waveLevel * 3);
-            player.GetComponent<weaponselector>().SetWeaponAmmo(waveLevel);
+            player.GetComponent<WeaponsControl>().SetWeaponAmmo(waveLevel);
         }
 
         time += Time.deltaTime;

@@ -46,6 +46,9 @@ public class PlayerControl : MonoBehaviour {
     void Start()
     {
         controller = GetComponent<CharacterController>();
+        GameOver = false;
+        Health = 100;
+        Vest = MainMenuUI.vestActive ? 100 : 0;
     }
 
     void Update()
@@ -157,6 +160,10 @@ public class PlayerControl : MonoBehaviour {
                 {
                     GameOver = true;
                     GamePlayUI.gameStatus = GameStatus.Finished;
+                }
+                else if (GamePlayUI.gameStatus == GameStatus.Playing)
+                {
+                    GamePlayUI.gameStatus = GameStatus.WVideo;
                 }
 			}
             //vibration

@@ -7,6 +7,8 @@ public class WeaponsControl : MonoBehaviour
     public static bool Shooting;
     public GameObject bloodParticle;
     public GameObject[] weapons;
+    public int grenade;
+    public bool canswitch = true;
 
 
     float rotateBarrels;
@@ -29,6 +31,7 @@ public class WeaponsControl : MonoBehaviour
         {
             weapon.SetActive(false);
         }
+        currnetweapon = index;
         //setup weapon
         foreach (GameObject weapon in weapons)
         {
@@ -158,6 +161,17 @@ public class WeaponsControl : MonoBehaviour
         else
         {
             CurrentBullets = Random.Range(10, 16);
+        }
+        CurrentWeaponActive(PlayerPrefs.GetInt("CurrentWeapon", 5));
+    }
+
+    //ammo for a new wave, one bullet for each zombie
+    public void SetWeaponAmmo(int wave)
+    {
+        CurrentBullets += wave * 3;
+        if (noWeapon)
+        {
+            CurrentWeaponActive(currnetweapon);
         }
     }
 

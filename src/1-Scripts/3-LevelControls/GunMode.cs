@@ -1,0 +1,7 @@
+public enum GunMode
+{
+    Gun,
+    Chainsaw,
+    MiniGun,
+    Flamer
+}

@@ -1,0 +1,8 @@
+public enum MenuStatus
+{
+    Start,
+    Weapons,
+    Level,
+    Perks,
+    Loading
+}

@@ -1,0 +1,9 @@
+public enum GameStatus
+{
+	TapToStart,
+	Playing,
+	Paused,
+	WVideo,
+	Weapons,
+	Finished
+}
