@@ -219,9 +219,20 @@ namespace UnityEngine
 
         internal static bool Running(MonoBehaviour s) => s && s.enabled && s.gameObject.live && s.gameObject.activeInHierarchy;
 
+        //as in Unity, a coroutine that throws is logged and ends
         internal static void Step(Routine r)
         {
-            if (r.it.MoveNext())
+            bool more;
+            try
+            {
+                more = r.it.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("Exception: " + e.Message);
+                more = false;
+            }
+            if (more)
             {
                 r.at = Time.time + (r.it.Current is WaitForSeconds w ? w.seconds : 0);
                 r.frame = Time.frameCount;

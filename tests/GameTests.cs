@@ -123,4 +123,131 @@ public class GameTests : GameTest
         Frames(30);
         Assert.Equal(1f, (z.transform.position - start).magnitude, 1);
     }
+
+    [Fact]
+    public void EveryGunModeKillsWhatItHitsOnce()
+    {
+        Play();
+        Get<PlayerControl>("Player").speed = 0;
+        WeaponsControl.CurrentBullets = 100;
+        UI.PlayerShooting(true);
+        for (int i = 0; i < 6; i++)
+        {
+            Weapons.CurrentWeaponActive(i);
+            Park();
+            Ahead(1.5f).GetComponent<ZombieControl>().speed = 0;
+            Frames(90);
+            Assert.Equal(i + 1, GamePlayUI.EnemysKill);
+            Assert.True(i != 3 || Get<AudioSource>("Barrels").volume == 1);
+            Assert.True(i != 4 || Get<ParticleSystem>("Flame").emissionRate > 0);
+        }
+        Assert.True(WeaponsControl.CurrentBullets < 100);
+    }
+
+    [Fact]
+    public void ShopWeaponIsInHandAndHidesWhenEmptyUntilTheNextWave()
+    {
+        Menu.NextWeapon();
+        Menu.NextWeapon();
+        Menu.BuyWeapon();
+        Play();
+        Park();
+        Assert.True(Weapons.weapons[1].activeSelf);
+        WeaponsControl.CurrentBullets = 1;
+        UI.PlayerShooting(true);
+        Frames(50);
+        Assert.Equal(0, WeaponsControl.CurrentBullets);
+        Assert.False(Weapons.weapons[1].activeSelf);
+        foreach (var z in Zombies)
+        {
+            z.SendMessage("Damage", 100f);
+        }
+        Frames(2);
+        Assert.True(Weapons.weapons[1].activeSelf);
+    }
+
+    [Fact]
+    public void AmmoBoxGivesABoughtWeaponWithBullets()
+    {
+        PlayerPrefs.SetInt("BoughtWeapon2", 1);
+        Get<UnityEngine.UI.Toggle>("AmmoBoost").isOn = true;
+        Play();
+        Park();
+        var box = Get<RandomAmmo>("AmmoBox0");
+        Assert.Contains(box.randomWeapon, new[] { 0, 2, 5 });
+        Assert.True(box.weapons[box.randomWeapon].activeSelf);
+        box.transform.position = Player.position;
+        Frames(1);
+        Assert.InRange(WeaponsControl.CurrentBullets, 15, 30);
+        Assert.True(Weapons.weapons[box.randomWeapon].activeSelf);
+
+        MainMenuUI.ammoBoostActive = false;
+        Obj("AmmoBox1").transform.position = Player.position;
+        Frames(1);
+        Assert.InRange(WeaponsControl.CurrentBullets, 10, 15);
+    }
+
+    [Fact]
+    public void GamePanelsPauseSwitchAndFinish()
+    {
+        Play();
+        Park();
+        Assert.True(Obj("Game").activeSelf);
+        UI.PausedGame();
+        Assert.True(Obj("Pause").activeSelf);
+        Assert.False(Obj("Game").activeSelf);
+        Assert.Equal(0, Time.timeScale);
+        UI.ResumeGame();
+        Assert.Equal(1, Time.timeScale);
+        UI.WeaponSwitch();
+        Assert.True(Obj("Weapons").activeSelf);
+        UI.BuyGrenadeVideo();
+        Assert.Equal(5, Weapons.grenade);
+        Assert.True(Obj("Game").activeSelf);
+        Weapons.canswitch = false;
+        UI.WeaponSwitch();
+        Assert.Equal(GameStatus.Playing, GamePlayUI.gameStatus);
+
+        Frames(65);
+        Zombies[0].SendMessage("Damage", 100f);
+        UI.ContinueGame(false);
+        Frames(1);
+        Assert.True(Obj("Finish").activeSelf);
+        Assert.Equal("27", Text("Score"));
+        Assert.Equal("1", Text("FinishKills"));
+        Assert.Equal(10027, PlayerPrefs.GetInt("MyMoney"));
+        Assert.Equal(2.17f, PlayerPrefs.GetFloat("BestTime1"), 2);
+        UI.WatchVideo2XScore();
+        Assert.Equal("54", Text("Score"));
+        Assert.Equal(10054, PlayerPrefs.GetInt("MyMoney"));
+        Assert.False(Obj("Score2X").activeSelf);
+
+        UI.GoToMainMenu();
+        Frames(1);
+        Assert.Equal("Kills: 1", Text("AllKills"));
+        Play();
+        UI.ContinueGame(false);
+        Assert.Equal(2.17f, PlayerPrefs.GetFloat("BestTime1"), 2);
+    }
+
+    [Fact]
+    public void ZombiesLeftBehindAreDropped()
+    {
+        Play();
+        var behind = Zombies;
+        behind[0].transform.position = Player.position + new Vector3(5, 0, -4);
+        behind[1].transform.position = Player.position + new Vector3(5, 0, -2);
+        Frames(1);
+        Assert.False(behind[0]);
+        Assert.True(behind[1]);
+    }
+
+    [Fact]
+    public void SpawnPositionsDrawTheirMarkers()
+    {
+        Application.LoadLevel(1);
+        Engine.Call(Get<GizmoObject>("Spawn0"), "OnDrawGizmos");
+        Assert.Contains("RGBA(1.000, 1.000, 1.000, 1.000) ray from (-2.0, 1.0, 30.0) to (-2.0, 1.0, 30.5)", output.ToString());
+        Assert.Contains("RGBA(1.000, 1.000, 1.000, 1.000) cube at (-2.0, 1.0, 30.0) size (1.0, 1.0, 1.0)", output.ToString());
+    }
 }
