@@ -10,8 +10,8 @@ namespace GooglePlayGames
     public class PlayGamesPlatform : ISocialPlatform, ILocalUser
     {
         public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
-        public Dictionary<string, double> achievements = new Dictionary<string, double>();
-        public Dictionary<string, long> scores = new Dictionary<string, long>();
+        Dictionary<string, double> achievements = new Dictionary<string, double>();
+        Dictionary<string, long> scores = new Dictionary<string, long>();
 
         public static PlayGamesPlatform Activate()
         {
