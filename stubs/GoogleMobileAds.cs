@@ -39,6 +39,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) => OnAdLoaded?.Invoke(this, EventArgs.Empty);
         public void Show() => Console.WriteLine("Ads: banner shown at " + position);
         public void Hide() => Console.WriteLine("Ads: banner at " + position + " hidden");
+        public void Destroy() => Console.WriteLine("Ads: banner at " + position + " destroyed");
     }
 
     public class InterstitialAd

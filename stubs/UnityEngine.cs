@@ -553,6 +553,7 @@ namespace UnityEngine
         }
 
         static string Get(string key) => Prefs().TryGetValue(key, out var v) ? v : null;
+        public static bool HasKey(string key) => Prefs().ContainsKey(key);
 
         public static int GetInt(string key, int defaultValue = 0) => int.TryParse(Get(key), out var v) ? v : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0) =>

@@ -58,6 +58,14 @@ public class MenuTests : GameTest
         Assert.True(Obj("NotEnoughMoney").activeSelf);
         Assert.Equal(7000, Menu.myMoney);
         Assert.Equal(1, PlayerPrefs.GetInt("CurrentWeapon"));
+
+        //all money spent stays spent
+        PlayerPrefs.SetInt("MyMoney", 5000);
+        Reload();
+        Menu.NextWeapon();
+        Menu.BuyWeapon();
+        Reload();
+        Assert.Equal(0, Menu.myMoney);
     }
 
     [Fact]
@@ -205,7 +213,7 @@ public class MenuTests : GameTest
         var ads = Ads.GetInstance();
         Assert.Contains("Ads: banner shown at Top", output.ToString());
         ads.ChangeBannerPosition(0);
-        Assert.EndsWith("Ads: banner at Top hidden\nAds: banner shown at Bottom\n", output.ToString());
+        Assert.EndsWith("Ads: banner at Top destroyed\nAds: banner shown at Bottom\n", output.ToString());
         ads.ShowVideoFirst();
         Assert.EndsWith("Ads: video video shown\n", output.ToString());
         ads.ShowInterstitialFirst();
@@ -217,6 +225,6 @@ public class MenuTests : GameTest
         Frames(1);
         Assert.Same(ads, Ads.GetInstance());
         Assert.Single(Engine.objects.Where(o => o.name == "Ads"));
-        Assert.EndsWith("Ads: banner at Bottom hidden\nAds: banner shown at Bottom\n", output.ToString());
+        Assert.EndsWith("Ads: banner at Bottom destroyed\nAds: banner shown at Bottom\n", output.ToString());
     }
 }

@@ -97,7 +97,7 @@ public class Ads : MonoBehaviour
 		positionBanner = position;
 		
 		if (bannerView != null) {
-			bannerView.Hide ();
+			bannerView.Destroy ();
 			bannerView.OnAdLoaded -= HandleAdLoaded;
 			bannerView.OnAdFailedToLoad -= HandleAdFailedToLoad;
 		}

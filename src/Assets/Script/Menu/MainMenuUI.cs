@@ -660,7 +660,7 @@ public class MainMenuUI : MonoBehaviour
             if (PlayerPrefs.GetInt("BoughtWeapon" + num) == 1)
             {
                 wp.Bought = true;
-                if (PlayerPrefs.GetInt("MyMoney") == 0)
+                if (!PlayerPrefs.HasKey("MyMoney"))
                 {
                     PlayerPrefs.SetInt("MyMoney", myMoney);
                 }
