@@ -62,24 +62,24 @@ public class LevelCreator : MonoBehaviour
                 break;
 
             case 2: //yaklassic
-                int n = Random.Range(3, 6);
-                GameObject spawnPosition = Instantiate(zombies[UnityEngine.Random.Range(0, zombies.Length)], new Vector3(spawnPositions[n].position.x + Random.Range(-3f, 3f), spawnPositions[n].position.y, spawnPositions[n].position.z + Random.Range(-3f, 3f)), Quaternion.Euler(0, 0, 0)) as GameObject;
-                spawnPosition.GetComponent<ZombieControl>().player = player;
-                spawnPosition.GetComponent<ZombieControl>().pscript = player.GetComponent<PlayerControl>();
-                spawnPosition.transform.parent = this.transform;
+                int point1 = Random.Range(3, 6);
+                GameObject Zombie1 = Instantiate(zombies[UnityEngine.Random.Range(0, zombies.Length)], new Vector3(spawnPositions[point1].position.x + Random.Range(-3f, 3f), spawnPositions[point1].position.y, spawnPositions[point1].position.z + Random.Range(-3f, 3f)), Quaternion.Euler(0, 0, 0)) as GameObject;
+                Zombie1.GetComponent<ZombieControl>().player = player;
+                Zombie1.GetComponent<ZombieControl>().pscript = player.GetComponent<PlayerControl>();
+                Zombie1.transform.parent = this.transform;
                 break;
 
             case 3: //laboratory
-                int xx = Random.Range(6, 9);
-                GameObject Zombie2 = Instantiate(zombies[UnityEngine.Random.Range(0, zombies.Length)], new Vector3(spawnPositions[xx].position.x + Random.Range(-3f, 3f), spawnPositions[xx].position.y, spawnPositions[xx].position.z + Random.Range(-3f, 3f)), Quaternion.Euler(0, 0, 0)) as GameObject;
+                int point2 = Random.Range(6, 9);
+                GameObject Zombie2 = Instantiate(zombies[UnityEngine.Random.Range(0, zombies.Length)], new Vector3(spawnPositions[point2].position.x + Random.Range(-3f, 3f), spawnPositions[point2].position.y, spawnPositions[point2].position.z + Random.Range(-3f, 3f)), Quaternion.Euler(0, 0, 0)) as GameObject;
                 Zombie2.GetComponent<ZombieControl>().player = player;
                 Zombie2.GetComponent<ZombieControl>().pscript = player.GetComponent<PlayerControl>();
                 Zombie2.transform.parent = this.transform;
                 break;
 
             case 4: //dock
-                int z = Random.Range(9, 12);
-                GameObject Zombie3 = Instantiate(zombies[UnityEngine.Random.Range(0, zombies.Length)], new Vector3(spawnPositions[z].position.x + Random.Range(-3f, 3f), spawnPositions[z].position.y, spawnPositions[z].position.z + Random.Range(-3f, 3f)), Quaternion.Euler(0, 0, 0)) as GameObject;
+                int point3 = Random.Range(9, 12);
+                GameObject Zombie3 = Instantiate(zombies[UnityEngine.Random.Range(0, zombies.Length)], new Vector3(spawnPositions[point3].position.x + Random.Range(-3f, 3f), spawnPositions[point3].position.y, spawnPositions[point3].position.z + Random.Range(-3f, 3f)), Quaternion.Euler(0, 0, 0)) as GameObject;
                 Zombie3.GetComponent<ZombieControl>().player = player;
                 Zombie3.GetComponent<ZombieControl>().pscript = player.GetComponent<PlayerControl>();
                 Zombie3.transform.parent = this.transform;
@@ -88,9 +88,9 @@ public class LevelCreator : MonoBehaviour
     }
 
 
-    public void SpawnZombie(int zombiesTemp)
+    public void SpawnZombie(int count)
     {
-        for (int i = 0; i<zombiesTemp; i++)
+        for (int i = 0; i<count; i++)
         {
             CreateZombie(currentLevel);
         }
