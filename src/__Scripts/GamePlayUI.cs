@@ -41,7 +41,7 @@ public class GamePlayUI : MonoBehaviour {
 	
 	private bool isSawVideo;
 	
-	private LevelCreator vScript;
+	private LevelCreator levelCreator;
 	public Transform player;
 	public AudioSource music,click;
 	public Text enemysKillText, currentTime, bestTime;
@@ -158,7 +158,7 @@ public class GamePlayUI : MonoBehaviour {
 	void Awake () {
 
 		currentlevel = PlayerPrefs.GetInt ("ChoosedLevel", 1);
-		vScript = GameObject.Find("LevelObjects").GetComponent<LevelCreator>();
+		levelCreator = GameObject.Find("LevelObjects").GetComponent<LevelCreator>();
 		totalMoney = PlayerPrefs.GetInt ("MyMoney");
 		EnemysKill = 0;
 		GameOver = false;

@@ -139,7 +139,7 @@ public class PlayerControl : MonoBehaviour {
     //zombie pushes player with collide
     void OnControllerColliderHit(ControllerColliderHit hit)
     {
-        Vector3 forward = transform.TransformDirection(Vector3.left);
+        Vector3 left = transform.TransformDirection(Vector3.left);
         Vector3 toOther = hit.transform.position - transform.position;
 
         if (hit.collider.CompareTag("flesh") && GamePlayUI.gameStatus != GameStatus.Paused)
@@ -176,7 +176,7 @@ public class PlayerControl : MonoBehaviour {
 
         if (hit.transform.CompareTag("wall") || hit.transform.CompareTag("flesh"))
         {
-            if (Vector3.Dot(forward, toOther) < 0)
+            if (Vector3.Dot(left, toOther) < 0)
             {
                 pushDir = new Vector3(-0.5f, 0, 0);
             }

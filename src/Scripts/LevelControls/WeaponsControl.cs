@@ -12,7 +12,7 @@ public class WeaponsControl : MonoBehaviour
 
 
     float rotateBarrels;
-    int currnetweapon;
+    int currentWeapon;
     public static int CurrentBullets = 6;
     float TheDammage = 100;
     float readyWeaponTime = 1f;
@@ -31,7 +31,7 @@ public class WeaponsControl : MonoBehaviour
         {
             weapon.SetActive(false);
         }
-        currnetweapon = index;
+        currentWeapon = index;
         //setup weapon
         foreach (GameObject weapon in weapons)
         {
@@ -171,7 +171,7 @@ public class WeaponsControl : MonoBehaviour
         CurrentBullets += wave * 3;
         if (noWeapon)
         {
-            CurrentWeaponActive(currnetweapon);
+            CurrentWeaponActive(currentWeapon);
         }
     }
 

@@ -18,7 +18,7 @@ public class MainMenuUI : MonoBehaviour
     [HideInInspector]
     public int DefWeaponNumber;
     public int myMoney = 10000;
-    private int seletedLevel = 1;
+    private int selectedLevel = 1;
     public static MenuStatus menuStatus = MenuStatus.Start;
     public static bool vestActive;
     public static bool startWaveActive;
@@ -346,14 +346,14 @@ public class MainMenuUI : MonoBehaviour
 
     public void SelectLevel(int level)
     {
-        seletedLevel = level;
+        selectedLevel = level;
     }
 
     public void BuyLevel()
     {
         if (myMoney >= 25000)
         {
-            switch (seletedLevel)
+            switch (selectedLevel)
             {
                 case 2:
                     PlayerPrefs.SetInt("Level2Bought", 1);
